@@ -1,0 +1,26 @@
+using UnityEngine;
+using UnityEngine.UI;
+using Chartboost = ChartboostSDK.Chartboost;
+using CBLocation = ChartboostSDK.CBLocation;
+
+public class BannerShow : MonoBehaviour {
+
+    
+	void Awake () {
+        AdsManager adManager = AdsManager.instance;
+	}
+
+
+    private void Start()
+    {
+        // Saved network weights are applied before the banner request, so the first banner already
+        // uses them.
+        if (PlayerPrefs.HasKey("AdDistSave"))
+        {
+            string strSave = PlayerPrefs.GetString("AdDistSave");
+            AdItem[] arr = JsonHelper.FromJson<AdItem>(strSave);
+            AdsManager.instance.SetAdValue(arr);
+        }
+        AdsManager.instance.ShowADBanner(BannerAlign.BOTTOM_Y_0);
+    }
+}

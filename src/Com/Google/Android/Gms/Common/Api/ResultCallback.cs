@@ -1,0 +1,12 @@
+using UnityEngine;
+namespace Com.Google.Android.Gms.Common.Api
+{
+	/// <summary>
+	/// The constraint limits R to Result types.
+	/// </summary>
+	public interface ResultCallback<R> where R : global::Com.Google.Android.Gms.Common.Api.Result
+	{
+		void onResult(R arg_Result_1);
+		
+	}
+}
