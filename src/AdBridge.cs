@@ -54,6 +54,7 @@ public class AdBridge
     }
     public void Show_Banner_AppLovin(int y_offset, float alpha)
     {
+        AppLovin.ShowAd();
     }
     public void Remove_Banner_AppLovin()
     {
@@ -76,6 +77,7 @@ public class AdBridge
    }
     public void ShowApplovInter()
    {
+       AppLovin.ShowInterstitial();
    }
     /// <summary>
     /// Asks Chartboost to cache when nothing is cached, then checks again; a cache request usually
@@ -91,6 +93,7 @@ public class AdBridge
     }
     public void ShowChartboostVideo()
     {
+        Chartboost.showRewardedVideo(CBLocation.HomeScreen);
     }
    /// <summary>
    /// Same cache-then-recheck pattern as the video check, for the HomeScreen interstitial location.
@@ -105,6 +108,7 @@ public class AdBridge
    }
    public void ShowChartboostInter()
    {
+       Chartboost.showInterstitial(CBLocation.HomeScreen);
    }
    public void ChartboostVideoPreLoad()
    {

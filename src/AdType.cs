@@ -13,6 +13,6 @@ public enum AdType
     /// <summary>
     /// Count of real ad types (7). AD_NONE is negative and stays outside it.
     /// </summary>
-    AD_NUM,
+    AD_MAX,
     AD_NONE = -1,
 }

@@ -28,10 +28,16 @@ public class Admob
 
     public void ShowBanner()
     {
+        ShowBanner(0);
     }
 
     public void ShowBanner(int yOffset)
     {
+        if (bannerView == null)
+        {
+            BannerInit(yOffset);
+        }
+        bannerView.Show();
     }
 
     public void HideBanner()
@@ -53,6 +59,10 @@ public class Admob
 
     public void ShowInterstitial()
     {
+        if (interstitial.IsLoaded())
+        {
+            interstitial.Show();
+        }
     }
 
     /// <summary>

@@ -389,10 +389,62 @@ public class AdsManager
 
     public void ShowADBanner(BannerAlign by)
     {
+        if (ad_removed)
+        {
+            return;
+        }
+        int y_offset = by == BannerAlign.BOTTOM_Y_15 ? 15 : 0;
+        currBanner = GenBanner(GenAdType.GEN_ANDROID);
+        switch (currBanner)
+        {
+            case AdType.AD_GDT:
+                AdBridge.instance.Show_Banner_GDT(y_offset, 1.0f);
+                break;
+            case AdType.AD_ADMOB:
+                Admob.instance.ShowBanner(y_offset);
+                break;
+            case AdType.AD_APPLOVIN:
+                AdBridge.instance.Show_Banner_AppLovin(y_offset, 1.0f);
+                break;
+        }
     }
 
     public void ShowADInter()
     {
+        if (ad_removed)
+        {
+            return;
+        }
+        currInter = GenInter(GenAdType.GEN_ANDROID);
+        inter_gen_log = ((int)currInter).ToString();
+        if (currInter != AdType.AD_NONE)
+        {
+            TrackEvent.TrackInterShow(currInter);
+        }
+        switch (currInter)
+        {
+            case AdType.AD_GDT:
+                AdBridge.instance.Show_Inter_GDT();
+                break;
+            case AdType.AD_ADMOB:
+                Admob.instance.ShowInterstitial();
+                break;
+            case AdType.AD_CHARTBOOST:
+                AdBridge.instance.ShowChartboostInter();
+                break;
+            case AdType.AD_APPLOVIN:
+                AdBridge.instance.ShowApplovInter();
+                break;
+            case AdType.AD_IRONSRC:
+                IronSource.Agent.showInterstitial();
+                break;
+            case AdType.AD_VUNGLE:
+                AdBridge.instance.VungleInterShow();
+                break;
+            case AdType.AD_UNITY:
+                UnityEngine.Advertisements.Advertisement.Show("video");
+                break;
+        }
     }
 
 

@@ -8,4 +8,5 @@ public enum GRAVITY_DIRECT
     Left,
     Up,
     Right,
+    NONE = -1,
 }

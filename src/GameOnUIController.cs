@@ -727,7 +727,7 @@ public class GameOnUIController : MonoBehaviour
     
     public void BtnReviewGame()
     {
-
+        Application.OpenURL("https://play.google.com/store/apps/details?id=" + Configuration.BUNDLE_ID);
     }
 
     public void BtnGameComment()

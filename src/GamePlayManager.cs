@@ -530,8 +530,8 @@ public class GamePlayManager : MonoBehaviour
         string lvKey = GameGlobal.instance.GetLevelKey(levelIndex);
         PlayerPrefs.SetInt(lvKey, 2);
         // Completing a level marks it as 2 and unlocks the next one as 1, but only below index
-        // 118, and only if the next level is not already at 1 or 2.
-        if (levelIndex < 118)
+        // 119 (the last level), and only if the next level is not already at 1 or 2.
+        if (levelIndex < 119)
         {
             lvKey = GameGlobal.instance.GetLevelKey(levelIndex + 1);
             if (PlayerPrefs.GetInt(lvKey) <= 0)

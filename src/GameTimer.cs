@@ -101,6 +101,7 @@ public class GameTimer : MonoBehaviour
                 return;
             }
             AdsManager.instance.ShowADInter();
+            ResetAdTime();
         }
         else
         {

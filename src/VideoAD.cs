@@ -3,7 +3,6 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Advertisements;
-using AoUtilities;
 using GoogleMobileAds.Api;
 
 /// <summary>

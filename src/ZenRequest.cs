@@ -4,9 +4,11 @@ using System.Collections;
 
 public class ZenRequest : MonoBehaviour
 {
+    public string baseUrl = "https://zen.adconfig.example";
+
     IEnumerator GetRequest()
     {
-        string str = string.Format("https://zen.adconfig.example/client/versionitem/{0}/{1}/{2}",
+        string str = string.Format("{0}/client/versionitem/{1}/{2}/{3}", baseUrl,
                 "ballinto", "googleplay", 1);
         Debug.Log(str);
 

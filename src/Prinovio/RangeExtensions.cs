@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.SocialPlatforms;
+using Range = UnityEngine.SocialPlatforms.Range;
 using System;
 
 namespace Prinovio

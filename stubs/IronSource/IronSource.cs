@@ -1,0 +1,48 @@
+// Stand-in for the ironSource SDK: IronSource.Agent with interstitial and rewarded video.
+using System;
+using UnityEngine;
+
+public class IronSource
+{
+    public static readonly IronSource Agent = new IronSource();
+
+    bool inter;
+    bool video;
+
+    // The rewarded video unit loads by itself from init on, and again after each show.
+    public void init(string appKey, params string[] adUnits)
+    {
+        Debug.Log("[ironsource] init " + string.Join(",", adUnits));
+        if (Array.IndexOf(adUnits, "rewardedvideo") >= 0) video = AdStandIn.Fill;
+    }
+
+    public void loadInterstitial()
+    {
+        inter = AdStandIn.Fill;
+    }
+
+    public bool isInterstitialReady()
+    {
+        return inter && AdStandIn.Fill;
+    }
+
+    public void showInterstitial()
+    {
+        if (!isInterstitialReady()) return;
+        inter = false;
+        AdStandIn.Show("ironsource interstitial");
+    }
+
+    public bool isRewardedVideoAvailable()
+    {
+        return video && AdStandIn.Fill;
+    }
+
+    public void showRewardedVideo(string placementName)
+    {
+        if (!isRewardedVideoAvailable()) return;
+        video = false;
+        AdStandIn.Show("ironsource rewarded");
+        AdStandIn.Later(() => video = AdStandIn.Fill);
+    }
+}
