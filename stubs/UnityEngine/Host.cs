@@ -73,7 +73,7 @@ namespace UnityEngine
             {
                 var starting = pendingStart.ToList();
                 pendingStart.Clear();
-                foreach (Behaviour b in starting.Where(b => !b.started && b.isEnabled && Alive(b.go) && b.go.activeInHierarchy))
+                foreach (Behaviour b in starting.Where(b => !b.started && b.isEnabled && Alive(b.go) && b.go.activeInHierarchy && !Doomed(b)))
                 {
                     b.started = true;
                     Call(b, "Start");
@@ -140,12 +140,14 @@ namespace UnityEngine
             if (!b.awoken)
             {
                 b.awoken = true;
+                // Starts go in creation order: before those of objects its Awake makes.
+                if (b.isEnabled) pendingStart.Add(b);
                 Call(b, "Awake");
             }
             if (b.isEnabled && !b.destroyed && b.go.activeInHierarchy)
             {
                 Call(b, "OnEnable");
-                if (!b.started) pendingStart.Add(b);
+                if (!b.started && !pendingStart.Contains(b)) pendingStart.Add(b);
             }
         }
 
@@ -264,6 +266,9 @@ namespace UnityEngine
                 if (ready) Step(c);
             }
         }
+
+        /// <summary>Queued for destroying this frame, itself or its object (Destroy in Awake): it gets no Start.</summary>
+        static bool Doomed(Behaviour b) => destroyQueue.Any(d => d.Value <= Time.time && (d.Key == (object)b || d.Key == (object)b.go));
 
         internal static void QueueDestroy(Object obj, float t) => destroyQueue.Add(new KeyValuePair<Object, float>(obj, Time.time + t));
 
