@@ -220,6 +220,7 @@ public static class Scenes
     {
         Transform canvas = Stage();
         Services(canvas);
+        Service<AppLovinSetup>();   // AppLovin's events reach its listener object by name, in this scene too
         GamePlayManager gp = Service<GamePlayManager>();
         GameOnUIController ui = Service<GameOnUIController>();
         LevelPrefabsManager prefabs = Service<LevelPrefabsManager>();
