@@ -49,8 +49,7 @@ public static class Shell
             case "quit" when w.Length == 1:
                 return false;
             case "tap" when w.Length == 2:
-                Button[] named = UnityEngine.Object.FindObjectsOfType<Button>().Where(b => b.name == w[1]).ToArray();
-                Button button = named.FirstOrDefault(b => b.IsInteractable()) ?? named.FirstOrDefault();
+                Button button = Named(w[1]);
                 if (button == null) { output.WriteLine("no button " + w[1] + " on the screen"); return true; }
                 if (!Host.Click(button)) { output.WriteLine("can't press " + w[1]); return true; }
                 break;
@@ -80,6 +79,13 @@ public static class Shell
         }
         Host.Frame();
         return true;
+    }
+
+    /// <summary>The active button whose object has that name, one that can be pressed first.</summary>
+    public static Button Named(string name)
+    {
+        Button[] named = UnityEngine.Object.FindObjectsOfType<Button>().Where(b => b.name == name).ToArray();
+        return named.FirstOrDefault(b => b.IsInteractable()) ?? named.FirstOrDefault();
     }
 
     static bool Xy(string[] w, out Vector2 at)

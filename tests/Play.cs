@@ -95,8 +95,7 @@ static class Play
     /// <summary>A finger tap on the active button of that name, then a frame.</summary>
     public static void Tap(string name)
     {
-        Button[] named = UnityEngine.Object.FindObjectsOfType<Button>().Where(b => b.name == name).ToArray();
-        Assert.True(Host.Click(named.FirstOrDefault(b => b.IsInteractable()) ?? named.FirstOrDefault()), "can't tap " + name);
+        Assert.True(Host.Click(Shell.Named(name)), "can't tap " + name);
         Host.Frame();
     }
 
