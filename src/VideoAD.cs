@@ -19,6 +19,10 @@ public class VideoAD : CommonUI
     /// </summary>
     private static bool rewardBasedEventHandlersSet = false;
     /// <summary>
+    /// Static for the same reason: the ironSource reward handler is attached only once per process.
+    /// </summary>
+    private static bool ironSourceEventHandlersSet = false;
+    /// <summary>
     /// The callbacks are static, so they survive scene changes and stay set until replaced.
     /// </summary>
     private static VideoCallback rewardCallback;
@@ -251,6 +255,12 @@ public class VideoAD : CommonUI
         }
 
         RequestAdmobVideo();
+
+        if (!ironSourceEventHandlersSet)
+        {
+            IronSourceEvents.onRewardedVideoAdRewardedEvent += HandleIronSourceVideoRewarded;
+            ironSourceEventHandlersSet = true;
+        }
     }
 
     private static bool admobReward=false;
@@ -496,6 +506,13 @@ public class VideoAD : CommonUI
             admobReward = true;
             admobShowFinished = false;
         }
+    }
+
+    public void HandleIronSourceVideoRewarded(IronSourcePlacement placement)
+    {
+        Debug.Log("--HandleIronSourceVideoRewarded");
+        // Attached from the first instance only, so the reward goes to the live one.
+        instance.RewardedVideoCallback();
     }
 
     public void HandleRewardBasedVideoLeftApplication(object sender, EventArgs args)

@@ -219,13 +219,13 @@ public class MainSceneTests
     }
 
     [Fact]
-    public void Job16_Video_AppLovinAndAdMobEventsHandTheReward()
+    public void Job16_Video_AppLovinAdMobAndIronSourceEventsHandTheReward()
     {
         Play.Menu();
         VideoAD video = VideoAD.instance;
         int rewards = 0;
         video.SetRewardCallback(() => rewards++);
-        foreach (string network in new[] { "applovin", "admob" })
+        foreach (string network in new[] { "applovin", "admob", "ironsrc" })
         {
             Play.Weights(network + ":1");
             video.PreLoadVideo();
@@ -235,8 +235,8 @@ public class MainSceneTests
             Host.Run(0.1f);
             Assert.False(video.Loading.activeSelf);
         }
-        Assert.Equal(2, rewards);
-        Assert.Equal(new[] { "applovin rewarded", "admob rewarded" }, AdStandIn.Shown.Where(s => s.EndsWith("rewarded")));
+        Assert.Equal(3, rewards);
+        Assert.Equal(new[] { "applovin rewarded", "admob rewarded", "ironsource rewarded" }, AdStandIn.Shown.Where(s => s.EndsWith("rewarded")));
     }
 
     [Fact]

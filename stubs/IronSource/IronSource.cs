@@ -1,4 +1,5 @@
-// Stand-in for the ironSource SDK: IronSource.Agent with interstitial and rewarded video.
+// Stand-in for the ironSource SDK: IronSource.Agent with interstitial and rewarded video, and the rewarded
+// video's reward event (IronSourceEvents), raised a frame after the show.
 using System;
 using UnityEngine;
 
@@ -44,5 +45,21 @@ public class IronSource
         video = false;
         AdStandIn.Show("ironsource rewarded");
         AdStandIn.Later(() => video = AdStandIn.Fill);
+        AdStandIn.Later(() => IronSourceEvents.RewardedVideoAdRewarded(new IronSourcePlacement()));
     }
+}
+
+public static class IronSourceEvents
+{
+    public static event Action<IronSourcePlacement> onRewardedVideoAdRewardedEvent;
+
+    internal static void RewardedVideoAdRewarded(IronSourcePlacement placement)
+    {
+        onRewardedVideoAdRewardedEvent?.Invoke(placement);
+    }
+}
+
+// The placement a reward is for; the game's handler reads nothing of it.
+public class IronSourcePlacement
+{
 }
