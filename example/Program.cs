@@ -97,11 +97,12 @@ public static class Shell
         return true;
     }
 
-    /// <summary>What the screen shows: scene, active panels with texts and buttons, balls, buckets, obstacles, aim dots.</summary>
+    /// <summary>What the screen shows: scene, background, active panels with texts and buttons, balls, buckets, obstacles, aim dots.</summary>
     public static string Show()
     {
         var o = new StringBuilder();
         o.AppendLine("scene " + Host.ActiveScene + (Time.timeScale == 0 ? " (time stopped)" : ""));
+        o.AppendLine("background #" + Hex(Scenes.Light.color));
         foreach (GameObject panel in Scenes.Panels.Where(p => p && p.activeInHierarchy))
         {
             var texts = panel.GetComponentsInChildren<Text>().Where(t => Owner(t.transform) == panel && t.GetComponentInParent<Button>() == null && t.text != "");
@@ -118,7 +119,8 @@ public static class Shell
         foreach (CatchBoxConfig c in UnityEngine.Object.FindObjectsOfType<CatchBoxConfig>())
             o.AppendLine("bucket " + c.name + " " + Shade(c.blockColor) + " " + At(cam, c.transform.position));
         foreach (Collider2D c in UnityEngine.Object.FindObjectsOfType<Collider2D>().Where(c => !c.isTrigger && c.GetComponent<BallShoot>() == null))
-            o.AppendLine("obstacle " + c.name + " " + At(cam, c.transform.position));
+            o.AppendLine("obstacle " + c.name + " " + At(cam, c.transform.position) + " turned " + Mathf.RoundToInt(c.transform.eulerAngles.z)
+                + " size " + Num(c.transform.lossyScale.x) + "x" + Num(c.transform.lossyScale.y));
         Dots(o, cam, "Dots", "aim dots");
         Dots(o, cam, "GameGuideDots", "guide dots");
         return o.ToString();
@@ -158,6 +160,10 @@ public static class Shell
 
     static string Shade(int colour) => colour > 0 ? "black" : "white";
     static string Shade(Color c) => c == Color.white ? "white" : c == Color.black ? "black" : "tinted";
+
+    static string Hex(Color c) => string.Concat(new[] { c.r, c.g, c.b }.Select(v => Mathf.RoundToInt(v * 255).ToString("X2")));
+
+    static string Num(float f) => f.ToString("0.##", CultureInfo.InvariantCulture);
 
     static string At(Camera cam, Vector3 world)
     {

@@ -15,9 +15,13 @@ public static class Scenes
     /// <summary>The panels of the scene built last, in build order (what `show` lists).</summary>
     public static readonly List<GameObject> Panels = new List<GameObject>();
 
+    /// <summary>The light material, one asset that both scenes colour: the background (what `show` prints).</summary>
+    public static Material Light;
+
     /// <summary>Registers "Main", "GameOn" and the level prefabs Prefabs/level/Level_001 … Level_120.</summary>
     public static void Register()
     {
+        Light = new Material { name = "Light" };
         Host.RegisterScene("Main", BuildMain);
         Host.RegisterScene("GameOn", BuildGameOn);
         Levels.Register();
@@ -124,7 +128,7 @@ public static class Scenes
         GameObject loading = Services(canvas);
         GameStartUIController menu = Service<GameStartUIController>();
         menu.Loading = loading;
-        menu.lightMaterial = new Material { name = "Light" };
+        menu.lightMaterial = Light;
         menu.GameStartCN = new RuntimeAnimatorController { name = "GameStartCN" };
         menu.GameStartEN = new RuntimeAnimatorController { name = "GameStartEN" };
         menu.Floor = Node("Floor", null, 0, -9, typeof(SpriteRenderer)).transform;
@@ -242,7 +246,7 @@ public static class Scenes
         gp.TrajectoryPointPrefab = Host.Prefab(Node("Dot", null, typeof(SpriteRenderer)));
         gp.ballBlastParticle = Host.Prefab(Node("BallBlast", null, typeof(SpriteRenderer)));
         gp.ballContactParticle = Host.Prefab(Node("BallContact", null, typeof(SpriteRenderer)));
-        ui.lightMaterial = new Material { name = "Light" };
+        ui.lightMaterial = Light;
 
         // The screen edges in world units (the camera AdaptScreen will set), where the boundary markers are anchored.
         float h = 10 * Mathf.Max(1, (float)Screen.height / Screen.width / (750f / 1334)), w = h * Screen.width / Screen.height;
