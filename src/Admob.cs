@@ -74,11 +74,15 @@ public class Admob
     }
 
     /// <summary>
-    /// Each request makes a new InterstitialAd, since a loaded one is used once; handlers are
-    /// attached before LoadAd so the load events reach them.
+    /// Each request destroys the old InterstitialAd and makes a new one, since a loaded one is used
+    /// once; handlers are attached before LoadAd so the load events reach them.
     /// </summary>
     private void InterRequest()
     {
+            if (interstitial != null)
+            {
+                interstitial.Destroy();
+            }
             interstitial = new InterstitialAd(_interId);
             interstitial.OnAdLoaded += this.HandleOnInterLoaded;
             interstitial.OnAdFailedToLoad += this.HandleOnInterFailedToLoad;

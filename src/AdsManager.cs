@@ -458,6 +458,8 @@ public class AdsManager
         AdBridge.instance.Remove_Banner_GDT();
         Admob.instance.HideBanner();
         AdBridge.instance.Remove_Banner_AppLovin();
+        // The next BannerActiveCheck shows a banner again.
+        bannerActive = false;
     }
 
     public string InterLog()

@@ -79,14 +79,18 @@ public class ChartboostSetup : MonoBehaviour
     }
 
     /// <summary>
-    /// The reward is granted on close, not on completion; completion only hides the loading screen.
-    /// The next video is cached before the callback runs.
+    /// The reward is granted on close, and only for a video watched to its end; completion hides the
+    /// loading screen and marks the reward. The next video is cached before the callback runs.
     /// </summary>
     void didCloseRewardedVideo(CBLocation location)
     {
         Debug.Log("chartboost:didCloseRewardedVideo: " + location);
         Chartboost.cacheRewardedVideo(CBLocation.HomeScreen);
-        VideoAD.instance.RewardedVideoCallback();
+        if (chartComplete)
+        {
+            chartComplete = false;
+            VideoAD.instance.RewardedVideoCallback();
+        }
     }
 
     void didClickRewardedVideo(CBLocation location)

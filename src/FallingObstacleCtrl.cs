@@ -44,12 +44,12 @@ public class FallingObstacleCtrl : MonoBehaviour
 		int objectResist = (int)(1 / Time.deltaTime); 
 		for (int i = 0; i < fallingObj.Length; i++)
 		{
-			// While any entry is still in its start delay, the whole update returns, so later
-			// entries and the cleanup below wait too.
+			// An entry still in its start delay is skipped; the other entries and the cleanup below
+			// go on.
 			if (fallingObj[i].beginCountTime < fallingObj[i].beginFallTime * objectResist)
 			{
 				fallingObj[i].beginCountTime++;
-				return;
+				continue;
 			}
 
 			fallingObj[i].countTime++;

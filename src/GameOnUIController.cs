@@ -343,10 +343,12 @@ public class GameOnUIController : MonoBehaviour
         GameGlobal.instance.judgeSwitchSceneTimes = 0;
         SwitchBgL.transform.position = SceneOpenTargetLeft;
         SwitchBgR.transform.position = SceneOpenTargetRight;
-        SwitchBgL.transform.DOMove(SceneCloseTargetLeft, 0.5f).SetEase(Ease.Linear).onComplete = () => {
+        // SetUpdate(true) lets the curtain close from the pause menu, where timeScale is 0.
+        SwitchBgL.transform.DOMove(SceneCloseTargetLeft, 0.5f).SetEase(Ease.Linear).SetUpdate(true).onComplete = () => {
+            Time.timeScale = 1;
             SceneManager.LoadScene("GameOn");
         };
-        SwitchBgR.transform.DOMove(SceneCloseTargetRight, 0.5f).SetEase(Ease.Linear);
+        SwitchBgR.transform.DOMove(SceneCloseTargetRight, 0.5f).SetEase(Ease.Linear).SetUpdate(true);
     }
 
     public void CheckIllustration(float winX, float winY, GRAVITY_DIRECT dir, bool isOppsite)

@@ -220,10 +220,12 @@ public class GamePlayManager : MonoBehaviour
         if (clickMoving)
         {
             Vector2 mousePosition = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-            // Drags shorter than 0.1 world units neither update the force nor redraw the arc, so
-            // ThrowForce keeps its previous value.
+            // Drags shorter than 0.1 world units count as no drag: no force, no arc, and a release
+            // throws nothing.
             if (Vector2.Distance(mouseDownPosition, mousePosition) < 0.1f)
             {
+                clickMoving = false;
+                ClearDots();
                 return;
             }
             Vector2 tempForce = GetForceFrom(mouseDownPosition, mousePosition);
@@ -489,15 +491,19 @@ public class GamePlayManager : MonoBehaviour
     public void BallThrowInCatchBox()
     {
         // With a partner ball, the first landing of the pair leaves input locked and only the
-        // second unlocks it. catchNum is cleared only by ThrowBallFail.
+        // second unlocks it. catchNum is cleared by that second landing and by ThrowBallFail.
         if (oBall != null)
         {
             if (catchNum > 0)
             {
                 isBallThrown = false;
                 GameGlobal.instance.judgeSwitchSceneTimes = 0;
+                catchNum = 0;
             }
-            catchNum++;
+            else
+            {
+                catchNum++;
+            }
         }
         else
         {

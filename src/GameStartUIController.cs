@@ -46,7 +46,7 @@ public class GameStartUIController : MonoBehaviour
         if (Common.instance.isChineseLanguge() > 0)
         {
             SettingText.text = "设置";
-            MusicText.text = (PlayerPrefs.GetInt("sound_open") > 0) ? "音乐 关" : "音乐 开";
+            MusicText.text = (PlayerPrefs.GetInt("sound_open") > 0) ? "音乐 开" : "音乐 关";
             ShareText.text = "分享";
             MoreGameText.text = "更多游戏";
             CommentText.text = "点评";
@@ -56,7 +56,7 @@ public class GameStartUIController : MonoBehaviour
         else
         {
             SettingText.text = "SETTINGS";
-            MusicText.text = (PlayerPrefs.GetInt("sound_open") > 0) ? "MUSIC OFF" : "MUSIC ON";
+            MusicText.text = (PlayerPrefs.GetInt("sound_open") > 0) ? "MUSIC ON" : "MUSIC OFF";
             ShareText.text = "SHARE";
             CommentText.text = "REVIEW";
             MoreGameText.text = "MORE GAMES";

@@ -29,7 +29,6 @@ public class SaveManager
         }
     }
 
-    static string gameDataProjectFilePath = "/StreamingAssets/";
     /// <summary>
     /// 以json档案格式读取角色资料
     /// </summary>
@@ -39,9 +38,9 @@ public class SaveManager
     {
         try
         {
-            // Reads from Assets/StreamingAssets under dataPath. A missing file or a read error
+            // Reads from the platform's streamingAssetsPath. A missing file or a read error
             // returns null instead of throwing.
-            string filePath = Application.dataPath + gameDataProjectFilePath + name;
+            string filePath = Application.streamingAssetsPath + "/" + name;
             if (File.Exists(filePath))
             {
                 return File.ReadAllBytes(filePath);

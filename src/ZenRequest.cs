@@ -41,6 +41,7 @@ public class ZenRequest : MonoBehaviour
             AdsManager.instance.SetAdValue(items);
 
         }
+        www.Dispose();
     }
 
     void Start()

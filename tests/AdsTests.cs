@@ -25,6 +25,13 @@ public class AdsTests
         }
         Assert.Equal(Enumerable.Repeat("applovin banner|applovin interstitial", 6), Enumerable.Range(0, 6).Select(i => AdStandIn.Shown[2 * i] + "|" + AdStandIn.Shown[2 * i + 1]));
 
+        // A removed banner comes back at the next check.
+        AdStandIn.Shown.Clear();
+        ads.BannerActiveCheck(BannerAlign.BOTTOM_Y_0);
+        ads.RemoveADBanner();
+        ads.BannerActiveCheck(BannerAlign.BOTTOM_Y_0);
+        Assert.Equal(new[] { "applovin banner", "applovin banner" }, AdStandIn.Shown);
+
         // Networks that are not ready (GDT, Vungle) are left out of the draw, whatever their weight.
         AdStandIn.Shown.Clear();
         Play.Weights("gdt:1000,vungle:1000,ironsrc:1");
@@ -61,6 +68,12 @@ public class AdsTests
         Assert.Equal(new[] { "chartboost rewarded" }, AdStandIn.Shown);
         Assert.Equal((1, 0, 0), (rewards, relives, fails));
         Assert.False(video.Loading.activeSelf);
+
+        // Closed before its end: no reward.
+        AdStandIn.ClosedEarly = true;
+        video.ShowADVideo();
+        AdStandIn.ClosedEarly = false;
+        Assert.Equal((2, 1, 0, 0), (AdStandIn.Shown.Count, rewards, relives, fails));
 
         video.callbackType = CallbackType.ReliveCallBack;
         video.ShowADVideo();

@@ -69,7 +69,18 @@ public class GameOnTests
         Host.Run(0.5f);
         Assert.Equal((b0, p0), (ball.position, partner.position));
 
+        // A drag shorter than 0.1 units: no throw either.
+        Play.Drag(667, 375, 667, 373);
+        Host.Run(0.5f);
+        Assert.Equal((b0, p0), (ball.position, partner.position));
+
+        // After a first pair has landed, the next pair's first landing keeps input locked.
+        GamePlayManager manager = GamePlayManager.instance;
+        manager.BallThrowInCatchBox();
+        manager.BallThrowInCatchBox();
         Play.Drag(667, 375, 622, 205);
+        manager.BallThrowInCatchBox();
+        Assert.True(manager.isBallThrown);
         Host.Run(0.3f);
         Assert.True(ball.position.x > b0.x && ball.position.y > b0.y);
         Assert.Equal(new Vector3(-ball.position.x, ball.position.y), partner.position);
@@ -172,6 +183,9 @@ public class GameOnTests
         Host.Run(0.6f);
         Assert.Equal((1f, false, true), (Time.timeScale, Play.Shows("IllustrationUI"), GamePlayManager.instance.isGameOn));
 
+        // Restart from the pause menu, with time stopped.
+        Play.Tap("BtnPause");
+        Host.Run(0.6f);
         Play.Tap("BtnRestart");
         Host.Run(1);
         Assert.NotSame(ui, GameOnUIController.instance);

@@ -34,12 +34,13 @@ static class Play
         probe.Stop();
     }
 
-    /// <summary>Everything gone, the device language set, ads with fill, the SDK records empty, Random seeded, the log caught.</summary>
+    /// <summary>Everything gone, the device language set, ads with fill and watched to the end, the SDK records empty, Random seeded, the log caught.</summary>
     public static void Fresh(string culture = "en-US")
     {
         CultureInfo.CurrentCulture = new CultureInfo(culture);
         Host.Reset();
         AdStandIn.Fill = true;
+        AdStandIn.ClosedEarly = false;
         AdStandIn.Shown.Clear();
         TalkingDataPlugin.Events.Clear();
         FirebaseAnalytics.Events.Clear();

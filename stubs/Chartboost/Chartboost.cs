@@ -47,13 +47,13 @@ namespace ChartboostSDK
             }
         }
 
-        // Plays to the end at once; no click.
+        // Plays to the end at once, or is closed before it with AdStandIn.ClosedEarly; no click.
         public static void showRewardedVideo(CBLocation location)
         {
             if (!hasRewardedVideo(location)) return;
             videos.Remove(location);
             AdStandIn.Show("chartboost rewarded");
-            if (didCompleteRewardedVideo != null) didCompleteRewardedVideo(location, 1);
+            if (!AdStandIn.ClosedEarly && didCompleteRewardedVideo != null) didCompleteRewardedVideo(location, 1);
             if (didDismissRewardedVideo != null) didDismissRewardedVideo(location);
             if (didCloseRewardedVideo != null) didCloseRewardedVideo(location);
         }

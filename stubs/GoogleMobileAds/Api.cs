@@ -83,6 +83,8 @@ namespace GoogleMobileAds.Api
             loaded = false;
             AdStandIn.Show("admob interstitial");
         }
+
+        public void Destroy() { loaded = false; }
     }
 
     public class RewardBasedVideoAd : AdStandInBase

@@ -9,6 +9,9 @@ public static class AdStandIn
     // Off: every load or cache request fails and no network counts as ready.
     public static bool Fill = true;
 
+    // On: the player closes a Chartboost rewarded video before its end, so it never completes.
+    public static bool ClosedEarly = false;
+
     // Every ad shown, in order, as "network kind", e.g. "admob rewarded", "chartboost interstitial".
     public static readonly List<string> Shown = new List<string>();
 

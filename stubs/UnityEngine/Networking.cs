@@ -60,7 +60,7 @@ namespace UnityEngine.Networking
         }
     }
 
-    public class UnityWebRequest
+    public class UnityWebRequest : IDisposable
     {
         public const string kHttpVerbGET = "GET";
 
@@ -87,6 +87,8 @@ namespace UnityEngine.Networking
         public bool isNetworkError => result?.failure != null;
         public bool isHttpError => result != null && result.failure == null && result.code >= 400;
         public string error => result?.error;
+
+        public void Dispose() { downloadHandler = null; }
     }
 
     public class UnityWebRequestAsyncOperation : AsyncOperation
