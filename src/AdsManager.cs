@@ -48,7 +48,7 @@ public class AdsManager
         AdBridge.instance.Init_ApplovInter();
         Admob.instance.Init("YOUR_ADMOB_BANNER_UNIT_ID", "YOUR_ADMOB_INTERSTITIAL_UNIT_ID");
        
-        IronSource.Agent.init("YOUR_IRONSOURCE_APP_KEY", IronSourceAdUnits.REWARDED_VIDEO, IronSourceAdUnits.INTERSTITIAL);
+        IronSource.Agent.init(AdUnitCode.IRONSRC_APP_KEY, IronSourceAdUnits.REWARDED_VIDEO, IronSourceAdUnits.INTERSTITIAL);
 
         // First run stores 0 so later runs read an explicit value.
         if (!PlayerPrefs.HasKey(AD_REMOVED))

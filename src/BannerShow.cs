@@ -15,9 +15,9 @@ public class BannerShow : MonoBehaviour {
     {
         // Saved network weights are applied before the banner request, so the first banner already
         // uses them.
-        if (PlayerPrefs.HasKey("AdDistSave"))
+        if (PlayerPrefs.HasKey(AdsManager.AD_DIST_SAVE))
         {
-            string strSave = PlayerPrefs.GetString("AdDistSave");
+            string strSave = PlayerPrefs.GetString(AdsManager.AD_DIST_SAVE);
             AdItem[] arr = JsonHelper.FromJson<AdItem>(strSave);
             AdsManager.instance.SetAdValue(arr);
         }

@@ -38,17 +38,17 @@ public class GameGlobal  {
         levelSelectFromGameOn = false;
         toMainFromGameOn = false;
 
-        if (!PlayerPrefs.HasKey("sound_open"))
+        if (!PlayerPrefs.HasKey(Constants.SOUND_OPEN))
         {
-            PlayerPrefs.SetInt("sound_open", 1);
+            PlayerPrefs.SetInt(Constants.SOUND_OPEN, 1);
         }
 
-        if (!PlayerPrefs.HasKey("game_rate"))
+        if (!PlayerPrefs.HasKey(Constants.GAME_RATE))
         {
-            PlayerPrefs.SetInt("game_rate", 0);
+            PlayerPrefs.SetInt(Constants.GAME_RATE, 0);
         }
 
-        for (int i = 0; i < 120; ++i)
+        for (int i = 0; i < Constants.LEVEL_NUM; ++i)
         {
             if (!PlayerPrefs.HasKey(GetFirstTimeKey(i)))
             {
@@ -113,7 +113,7 @@ public class GameGlobal  {
         int completeLevelNum = 0;
 
 
-        for (int i = 0; i < 120; ++i)
+        for (int i = 0; i < Constants.LEVEL_NUM; ++i)
         {
             if (PlayerPrefs.GetInt(GetLevelKey(i)) > 1)
             {

@@ -172,7 +172,7 @@ public class GameOnUIController : MonoBehaviour
         {
             PauseText.text = "暂停";
             // A missing "sound_open" key reads as 0, so music shows as off.
-            MusicText.text = PlayerPrefs.GetInt("sound_open")>0?"音乐 开":"音乐 关";
+            MusicText.text = PlayerPrefs.GetInt(Constants.SOUND_OPEN)>0?"音乐 开":"音乐 关";
             LevelListText.text = "关卡列表";
             HomePageText.text = "主页";
             ContinueText.text = "继续";
@@ -196,7 +196,7 @@ public class GameOnUIController : MonoBehaviour
         else 
         {
             PauseText.text = "PAUSE";
-            MusicText.text = PlayerPrefs.GetInt("sound_open")>0?"MUSIC ON":"MUSIC OFF";
+            MusicText.text = PlayerPrefs.GetInt(Constants.SOUND_OPEN)>0?"MUSIC ON":"MUSIC OFF";
             LevelListText.text = "LEVEL SELECT";
             HomePageText.text = "HOME PAGE";
             ContinueText.text = "CONTINUE";
@@ -281,10 +281,10 @@ public class GameOnUIController : MonoBehaviour
         // then reads 5 and shows the review prompt again. This repeats until BtnGameComment stores
         // 100 (next read 101, at least 50, goes straight to FinishPop) or BtnGameCommentNoThanks
         // stores 0.
-        int rate = PlayerPrefs.GetInt("game_rate")+1;
+        int rate = PlayerPrefs.GetInt(Constants.GAME_RATE)+1;
         if(rate < 5)
         {
-            PlayerPrefs.SetInt("game_rate", rate);
+            PlayerPrefs.SetInt(Constants.GAME_RATE, rate);
         }
 
         // GameFinish is hidden here and only shown once the player answers the review prompt.
@@ -436,7 +436,7 @@ public class GameOnUIController : MonoBehaviour
             EnableNextLvTipButton();
         }
         //过关按钮旋转
-        float angle = 57.29578f * Mathf.Atan2(winY, winX);
+        float angle = Mathf.Rad2Deg * Mathf.Atan2(winY, winX);
         WinImg.Rotate(new Vector3(0f, 0f, angle));
         //重力arrow旋转
         GravityImg.Rotate(new Vector3(0f, 0f, (float)dir * -90f));
@@ -542,11 +542,11 @@ public class GameOnUIController : MonoBehaviour
         GamePlayManager.instance.DownDot.SetActive(false);
         if(Common.instance.isChineseLanguge() > 0)
         {
-            MusicText.text = PlayerPrefs.GetInt("sound_open")>0?"音乐 开":"音乐 关";
+            MusicText.text = PlayerPrefs.GetInt(Constants.SOUND_OPEN)>0?"音乐 开":"音乐 关";
         }
         else 
         {
-            MusicText.text = PlayerPrefs.GetInt("sound_open")>0?"MUSIC ON":"MUSIC OFF";
+            MusicText.text = PlayerPrefs.GetInt(Constants.SOUND_OPEN)>0?"MUSIC ON":"MUSIC OFF";
         }
         SceneSwitchOne.SetActive(true);
         SceneSwitchOne.GetComponent<Image>().DOColor(new Color(0, 0, 0, 1), 0.25f).SetEase(Ease.Linear).SetUpdate(true).onComplete = () =>
@@ -659,16 +659,16 @@ public class GameOnUIController : MonoBehaviour
     {
         // The music state is kept in PlayerPrefs, so it survives scene loads and restarts. The
         // click sound plays only when music is turned off.
-        if(PlayerPrefs.GetInt("sound_open") > 0)
+        if(PlayerPrefs.GetInt(Constants.SOUND_OPEN) > 0)
         {
-            PlayerPrefs.SetInt("sound_open", 0);
+            PlayerPrefs.SetInt(Constants.SOUND_OPEN, 0);
             SoundController.data.MusicStop();
             SoundController.data.PlayButtonClicked();
             MusicText.text = Common.instance.isChineseLanguge() > 0? "音乐 关" : "MUSIC OFF";
         }
         else 
         {
-            PlayerPrefs.SetInt("sound_open", 1);
+            PlayerPrefs.SetInt(Constants.SOUND_OPEN, 1);
             SoundController.data.MusicPlay();
             MusicText.text = Common.instance.isChineseLanguge() > 0? "音乐 开" : "MUSIC ON";
         }
@@ -735,7 +735,7 @@ public class GameOnUIController : MonoBehaviour
     public void BtnGameComment()
     {
         // 100 pushes the counter past 50, so the review prompt never returns.
-        PlayerPrefs.SetInt("game_rate", 100);
+        PlayerPrefs.SetInt(Constants.GAME_RATE, 100);
         BtnReviewGame();
         SceneSwitchOne.SetActive(true);
         SceneSwitchOne.GetComponent<Image>().DOColor(new Color(0,0,0,1), 0.25f).SetEase(Ease.Linear).SetUpdate(true).onComplete = () => {
@@ -750,7 +750,7 @@ public class GameOnUIController : MonoBehaviour
     public void BtnGameCommentNoThanks()
     {
         // 0 restarts the count, so the prompt comes back after five more wins.
-        PlayerPrefs.SetInt("game_rate", 0);
+        PlayerPrefs.SetInt(Constants.GAME_RATE, 0);
         SceneSwitchOne.SetActive(true);
         SceneSwitchOne.GetComponent<Image>().DOColor(new Color(0,0,0,1), 0.25f).SetEase(Ease.Linear).SetUpdate(true).onComplete = () => {
             GameCommentUI.SetActive(false);

@@ -363,7 +363,7 @@ public class GamePlayManager : MonoBehaviour
         string lvKey = GameGlobal.instance.GetLevelKey(levelIndex);
         // The guide is shown only on the first level and only until game_guide is set to 1, which
         // happens when any level is completed.
-        if (levelIndex == 0 && PlayerPrefs.GetInt("game_guide") == 0)
+        if (levelIndex == 0 && PlayerPrefs.GetInt(Constants.GAME_GUIDE) == 0)
         {
             GameGuideDots.SetActive(true);
             SetGameGuideDotsPosition();
@@ -549,9 +549,9 @@ public class GamePlayManager : MonoBehaviour
 
         GameGlobal.instance.ReportCompleteLevels();
 
-        if (PlayerPrefs.GetInt("game_guide") == 0)
+        if (PlayerPrefs.GetInt(Constants.GAME_GUIDE) == 0)
         {
-            PlayerPrefs.SetInt("game_guide", 1);
+            PlayerPrefs.SetInt(Constants.GAME_GUIDE, 1);
         }
         yield return new WaitForSeconds(1);
 

@@ -46,7 +46,7 @@ public class GameStartUIController : MonoBehaviour
         if (Common.instance.isChineseLanguge() > 0)
         {
             SettingText.text = "设置";
-            MusicText.text = (PlayerPrefs.GetInt("sound_open") > 0) ? "音乐 开" : "音乐 关";
+            MusicText.text = (PlayerPrefs.GetInt(Constants.SOUND_OPEN) > 0) ? "音乐 开" : "音乐 关";
             ShareText.text = "分享";
             MoreGameText.text = "更多游戏";
             CommentText.text = "点评";
@@ -56,7 +56,7 @@ public class GameStartUIController : MonoBehaviour
         else
         {
             SettingText.text = "SETTINGS";
-            MusicText.text = (PlayerPrefs.GetInt("sound_open") > 0) ? "MUSIC ON" : "MUSIC OFF";
+            MusicText.text = (PlayerPrefs.GetInt(Constants.SOUND_OPEN) > 0) ? "MUSIC ON" : "MUSIC OFF";
             ShareText.text = "SHARE";
             CommentText.text = "REVIEW";
             MoreGameText.text = "MORE GAMES";
@@ -134,17 +134,17 @@ public class GameStartUIController : MonoBehaviour
         GameStart.GetComponent<Animator>().runtimeAnimatorController = (Common.instance.isChineseLanguge() > 0) ? GameStartCN : GameStartEN;
         // Must run before the guide check so level 0's key already exists.
         CheckLevelUnlockData();
-        if (!PlayerPrefs.HasKey("game_guide"))
+        if (!PlayerPrefs.HasKey(Constants.GAME_GUIDE))
         {
             // The guide flag is written only once. It is 1 when level 0's stored value is above 1,
             // otherwise 0.
             if (PlayerPrefs.GetInt(GameGlobal.instance.GetLevelKey(0)) > 1)
             {
-                PlayerPrefs.SetInt("game_guide", 1);
+                PlayerPrefs.SetInt(Constants.GAME_GUIDE, 1);
             }
             else
             {
-                PlayerPrefs.SetInt("game_guide", 0);
+                PlayerPrefs.SetInt(Constants.GAME_GUIDE, 0);
             }
         }
     }
@@ -154,7 +154,7 @@ public class GameStartUIController : MonoBehaviour
         int unlock = 0;//0表示锁住，1表示解锁
         // Sets default state for 120 levels: level 0 unlocked, all others locked. Existing values
         // are never overwritten.
-        for (int i = 0; i < 120; i++)
+        for (int i = 0; i < Constants.LEVEL_NUM; i++)
         {
             keyname = GameGlobal.instance.GetLevelKey(i);
             unlock = (i > 0) ? 0 : 1;
@@ -197,11 +197,11 @@ public class GameStartUIController : MonoBehaviour
     {
         if (Common.instance.isChineseLanguge() > 0)
         {
-            MusicText.text = (PlayerPrefs.GetInt("sound_open") > 0) ? "音乐 开" : "音乐 关";
+            MusicText.text = (PlayerPrefs.GetInt(Constants.SOUND_OPEN) > 0) ? "音乐 开" : "音乐 关";
         }
         else
         {
-            MusicText.text = (PlayerPrefs.GetInt("sound_open") > 0) ? "MUSIC ON" : "MUSIC OFF";
+            MusicText.text = (PlayerPrefs.GetInt(Constants.SOUND_OPEN) > 0) ? "MUSIC ON" : "MUSIC OFF";
         }
         SoundController.data.PlayButtonClicked();
         GameSwitchScene.SetActive(true);
@@ -226,17 +226,17 @@ public class GameStartUIController : MonoBehaviour
     }
     public void BtnMusicCtrl()
     {
-        if (PlayerPrefs.GetInt("sound_open") > 0)
+        if (PlayerPrefs.GetInt(Constants.SOUND_OPEN) > 0)
         {
             SoundController.data.MusicStop();
-            PlayerPrefs.SetInt("sound_open", 0);
+            PlayerPrefs.SetInt(Constants.SOUND_OPEN, 0);
             SoundController.data.PlayButtonClicked();
             MusicText.text = (Common.instance.isChineseLanguge() > 0) ? "音乐 关" : "MUSIC OFF";
         }
         else
         {
             SoundController.data.MusicPlay();
-            PlayerPrefs.SetInt("sound_open", 1);
+            PlayerPrefs.SetInt(Constants.SOUND_OPEN, 1);
             MusicText.text = (Common.instance.isChineseLanguge() > 0) ? "音乐 开" : "MUSIC ON";
         }
     }

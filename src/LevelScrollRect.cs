@@ -110,7 +110,7 @@ public class LevelScrollRect : MonoBehaviour {
 		string key=string.Empty;
 		if(PlayerPrefs.GetInt(GameGlobal.instance.GetLevelKey(119))<1)
 		{
-			for(int i=0;i<120;i++)
+			for(int i=0;i<Constants.LEVEL_NUM;i++)
 			{
 				key=GameGlobal.instance.GetLevelKey(i);
 				if(PlayerPrefs.GetInt(key)>0)
@@ -121,7 +121,7 @@ public class LevelScrollRect : MonoBehaviour {
 		}
 		else
 		{
-			for(int i=0;i<120;i++)
+			for(int i=0;i<Constants.LEVEL_NUM;i++)
 			{
 				key=GameGlobal.instance.GetLevelKey(i);
 				if (PlayerPrefs.GetInt(key)==1)
@@ -244,7 +244,7 @@ public class LevelScrollRect : MonoBehaviour {
 
 		}
 		// The total is fixed at 120, matching the level keys LocatePage scans.
-		completeText.text=string.Format("{0}/{1}",GameGlobal.instance.GetCompleteLevelsNum(),120);
+		completeText.text=string.Format("{0}/{1}",GameGlobal.instance.GetCompleteLevelsNum(),Constants.LEVEL_NUM);
 	}
 
 	private void  LevelOnClick()

@@ -11,7 +11,7 @@ public class SaveManager
     private static SaveManager _instance;
     public WWW wwwStars;
     public bool StarDone;
-    public StarData[] StarDatas = new StarData[120];
+    public StarData[] StarDatas = new StarData[Constants.LEVEL_NUM];
 
     private SaveManager()
     {

@@ -33,11 +33,11 @@ public class SocialShare : MonoBehaviour {
         // share the same store link.
         if (Common.instance.isChineseLanguge() == 0)
         {
-            SendShareMsg("Ball Into - The super fun casual puzzle physics game!",rateUrl);
+            SendShareMsg(Configuration.SHARE_DESCRIPTION_EN,rateUrl);
         }
         else
         {
-            SendShareMsg("起球儿 - 超级好玩的益智解谜类物理游戏！", rateUrl);
+            SendShareMsg(Configuration.SHARE_DESCRIPTION_CN, rateUrl);
         }
     }
 }

@@ -19,7 +19,7 @@ public class Statistics : MonoBehaviour
             Debug.Log("talking data start...!!!!!!!!!!");
 
             TalkingDataPlugin.SetLogEnabled(true);
-            TalkingDataPlugin.SessionStarted("YOUR_TALKINGDATA_APP_ID", "googleplay");
+            TalkingDataPlugin.SessionStarted("YOUR_TALKINGDATA_APP_ID", Configuration.CHANNEL);
             started = true;
         }
     }

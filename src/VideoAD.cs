@@ -251,7 +251,7 @@ public class VideoAD : CommonUI
 
         if (Advertisement.isSupported)
         {
-            Advertisement.Initialize("YOUR_UNITY_GAME_ID", false);
+            Advertisement.Initialize(AdUnitCode.UNITY_VIDEO_ID, false);
         }
 
         RequestAdmobVideo();
@@ -324,7 +324,7 @@ public class VideoAD : CommonUI
         int i, rand_num;
 
         // Must equal the number of entries in ad_video_dist.
-        int AD_NUM=7;
+        int AD_NUM=(int)AdType.AD_MAX;
 
         int val_add = 0;
         int[] ad_thres=new int[AD_NUM];

@@ -9,7 +9,7 @@ public class ZenRequest : MonoBehaviour
     IEnumerator GetRequest()
     {
         string str = string.Format("{0}/client/versionitem/{1}/{2}/{3}", baseUrl,
-                "ballinto", "googleplay", 1);
+                Configuration.APP_NAME, Configuration.CHANNEL, Configuration.AD_VERSION);
         Debug.Log(str);
 
         DownloadHandlerJson downloader = new DownloadHandlerJson();
@@ -35,7 +35,7 @@ public class ZenRequest : MonoBehaviour
             Debug.Log(jsonStr);
 
             // The wrapped text is stored before parsing, so it is kept even if parsing throws.
-            PlayerPrefs.SetString("AdDistSave", jsonStr);
+            PlayerPrefs.SetString(AdsManager.AD_DIST_SAVE, jsonStr);
 
             AdItem[] items = JsonHelper.FromJson<AdItem>(jsonStr);
             AdsManager.instance.SetAdValue(items);
