@@ -57,7 +57,7 @@ public class FallingObstacleCtrl : MonoBehaviour
 			// counting.
 			if (fallingObj[i].countTime > fallingObj[i].PerTime * objectResist)
 			{				
-				GameObject go = (GameObject)Instantiate(fallingObj[i].fallingObject, transform);
+				GameObject go = Instantiate(fallingObj[i].fallingObject, transform);
 				go.name = "fallingO";
 				go.transform.position = fallingObj[i].fallingPosition;
 				fallingObj[i].countTime = 0;

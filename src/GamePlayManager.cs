@@ -103,7 +103,7 @@ public class GamePlayManager : MonoBehaviour
         for (int i = 0; i < aimDotsNum; ++i)
         {
             float scaleFactor = 1 - 0.02f * i;
-            GameObject dot = Instantiate(TrajectoryPointPrefab) as GameObject;
+            GameObject dot = Instantiate(TrajectoryPointPrefab);
             dot.transform.parent = Dots.transform;
             dot.transform.localScale = new Vector3(pointSize * scaleFactor, pointSize * scaleFactor, pointSize * scaleFactor);
             dot.GetComponent<Renderer>().enabled = false;
@@ -115,7 +115,7 @@ public class GamePlayManager : MonoBehaviour
         for (int i = 0; i < aimDotsNum; ++i)
         {
             float scaleFactor = 1 - 0.02f * i;
-            GameObject dot = Instantiate(TrajectoryPointPrefab, GameGuideDots.transform) as GameObject;
+            GameObject dot = Instantiate(TrajectoryPointPrefab, GameGuideDots.transform);
             dot.transform.localScale = new Vector3(pointSize * scaleFactor, pointSize * scaleFactor, pointSize * scaleFactor);
             dot.GetComponent<SpriteRenderer>().color = new Color(0.7f, 0.4f, 0.4f);
         }
@@ -309,7 +309,7 @@ public class GamePlayManager : MonoBehaviour
         }
 
         string lvPath = "Prefabs/level/Level_"+string.Format("{0:D3}", levelNo);
-        currentLevel = Instantiate((GameObject)Resources.Load(lvPath), LevelObjects.transform) as GameObject;
+        currentLevel = Instantiate((GameObject)Resources.Load(lvPath), LevelObjects.transform);
 
         windPowerX = currentLevel.GetComponent<LevelConfig>().windPowerX;
         windPowerY = currentLevel.GetComponent<LevelConfig>().windPowerY;

@@ -82,9 +82,9 @@ public class GameTimer : MonoBehaviour
             case AdTimePoint.RESTART_CLICK:
                 return adTimeCount >= (int)(time * 2.5);
             case AdTimePoint.NEXT_LEVEL_IN_WIN:
-                return adTimeCount >= (int) (time * 4);
+                return adTimeCount >= time * 4;
             case AdTimePoint.RESTART_AUTO:
-                return adTimeCount >= (int)(time * 3);
+                return adTimeCount >= time * 3;
             case AdTimePoint.POINT_NUM:
                 return false;
             default:

@@ -11,7 +11,7 @@ public class SceneBallMove : MonoBehaviour
 	void  Start () 
 	{
 
-		pos0=(Vector3)gameObject.GetComponent<RectTransform>().anchoredPosition;
+		pos0=gameObject.GetComponent<RectTransform>().anchoredPosition;
 
 	}
 	
