@@ -128,9 +128,7 @@ public class AdsManager
         string s = "banner:{";
         for (int i = 0; i < AD_NAME.Length; i++)
         {
-            Int32 val=0;
-            val=banner_dist_android[i];
-            s += string.Format("{0}:{1},", AD_NAME[i], val);
+            s += string.Format("{0}:{1},", AD_NAME[i], banner_dist_android[i]);
         }
         s += "}";
         UnityEngine.Debug.Log(s);
@@ -151,9 +149,7 @@ public class AdsManager
         string s = "inter:{";
         for (int i = 0; i < AD_NAME.Length; i++)
         {
-            Int32  val=0;
-            val = inter_dist_android[i];
-            s += string.Format("{0}:{1},", AD_NAME[i], val);
+            s += string.Format("{0}:{1},", AD_NAME[i], inter_dist_android[i]);
         }
         s += "}";
         UnityEngine.Debug.Log(s);

@@ -134,8 +134,7 @@ public class GameOnUIController : MonoBehaviour
         SceneOpenTargetRight = new Vector3(SwitchBgR.transform.position.x + 23.0f, SwitchBgR.transform.position.y, SwitchBgR.transform.position.z);
 
         //switch Level
-        string temp = string.Format("{0:D3}", GameGlobal.instance.Level + 1);
-        WinLevelList.text = "LEVEL " + temp;
+        WinLevelList.text = "LEVEL " + string.Format("{0:D3}", GameGlobal.instance.Level + 1);
 
         //Change Background color
         ChangeBackgroundColor();

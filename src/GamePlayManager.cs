@@ -228,8 +228,7 @@ public class GamePlayManager : MonoBehaviour
                 ClearDots();
                 return;
             }
-            Vector2 tempForce = GetForceFrom(mouseDownPosition, mousePosition);
-            ThrowForce = -tempForce;
+            ThrowForce = -GetForceFrom(mouseDownPosition, mousePosition);
             // Dividing the impulse by mass gives the launch velocity. For example, an impulse of
             // (6, 30) on a mass of 3 gives a velocity of (2, 10).
             UpdateTrajectory(ballPosition, ThrowForce / ballRigidbody2d.mass);
@@ -360,7 +359,6 @@ public class GamePlayManager : MonoBehaviour
         // 防止游戏引导盖住关卡配置的 游戏引导界面
         yield return new WaitForSeconds(0.1f);
         int levelIndex = GameGlobal.instance.Level;
-        string lvKey = GameGlobal.instance.GetLevelKey(levelIndex);
         // The guide is shown only on the first level and only until game_guide is set to 1, which
         // happens when any level is completed.
         if (levelIndex == 0 && PlayerPrefs.GetInt(Constants.GAME_GUIDE) == 0)

@@ -82,8 +82,7 @@ public class VideoAD : CommonUI
         string printStr = "video:{";
         for (int i = 0; i < AdsManager.instance.AD_NAME.Length; ++i)
         {
-            int val = ad_video_dist[i];
-            printStr += String.Format("{0}:{1},", AdsManager.instance.AD_NAME[i], val);
+            printStr += String.Format("{0}:{1},", AdsManager.instance.AD_NAME[i], ad_video_dist[i]);
         }
 
         printStr += "}";
