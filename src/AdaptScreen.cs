@@ -13,23 +13,22 @@ public class AdaptScreen : MonoBehaviour
     {
         float designResolutionWidth = 1334;	//UI界面宽
         float designResolutionHeigh = 750;	//UI界面高
-        float screenAspect = 0.0f;	//屏幕宽高比值
-        float uiAspect = 0.0f;		//UI宽高比值
+        float screenWidth = 0.0f;	//屏幕宽
+        float screenHeight = 0.0f;		//屏幕高
         float matchValue = 0;
-        // Despite the names, screenAspect holds the width and uiAspect the height in pixels.
-        screenAspect = Screen.width;
-        uiAspect = Screen.height;
-        UnityEngine.Debug.LogFormat("--{0},{1}", screenAspect, uiAspect);
+        screenWidth = Screen.width;
+        screenHeight = Screen.height;
+        UnityEngine.Debug.LogFormat("--{0},{1}", screenWidth, screenHeight);
         // Design height over width: 750 / 1334 is about 0.562.
-        float cameraFOV = designResolutionHeigh / designResolutionWidth;		//设计相机宽高比值
+        float designAspect = designResolutionHeigh / designResolutionWidth;		//设计相机宽高比值
         // Screen height over width; a 1920x1080 screen gives 0.5625, a 2436x1125 screen about
         // 0.462.
-        float orthographicScale = uiAspect / screenAspect;
+        float screenAspect = screenHeight / screenWidth;
         // matchValue is set only when the screen is relatively taller than the design; otherwise
         // it stays 0.
-        if (orthographicScale > cameraFOV)
+        if (screenAspect > designAspect)
         {
-            matchValue = cameraFOV / orthographicScale;
+            matchValue = designAspect / screenAspect;
         }
         // Wider or equal screens match the canvas by height so UI keeps its vertical size.
         if (matchValue == 0)		//全面屏 或者无刘海
@@ -43,7 +42,7 @@ public class AdaptScreen : MonoBehaviour
             {
                  // Scales orthographic size from a base of 10; at 0.5625 vs 0.562 this gives about
                  // 10.0.
-                 orthographicsCamera[i].orthographicSize = orthographicScale /cameraFOV * 10;
+                 orthographicsCamera[i].orthographicSize = screenAspect /designAspect * 10;
             }
             for (int i = 0; i < perspectiveCamera.Length; i++)
             {
@@ -55,7 +54,7 @@ public class AdaptScreen : MonoBehaviour
                 {
                     // Widens the field of view by the same ratio so horizontal content stays in
                     // frame.
-                    perspectiveCamera[i].fieldOfView = perspectiveCamera[i].fieldOfView * (orthographicScale / cameraFOV);
+                    perspectiveCamera[i].fieldOfView = perspectiveCamera[i].fieldOfView * (screenAspect / designAspect);
                 }
             }
         }

@@ -41,12 +41,12 @@ public class FallingObstacleCtrl : MonoBehaviour
 
 		// Frames per second estimated from this frame, so second-based settings become frame
 		// counts; at 60 fps a beginFallTime of 2 waits 120 frames.
-		int objectResist = (int)(1 / Time.deltaTime); 
+		int framesPerSecond = (int)(1 / Time.deltaTime); 
 		for (int i = 0; i < fallingObj.Length; i++)
 		{
 			// An entry still in its start delay is skipped; the other entries and the cleanup below
 			// go on.
-			if (fallingObj[i].beginCountTime < fallingObj[i].beginFallTime * objectResist)
+			if (fallingObj[i].beginCountTime < fallingObj[i].beginFallTime * framesPerSecond)
 			{
 				fallingObj[i].beginCountTime++;
 				continue;
@@ -55,7 +55,7 @@ public class FallingObstacleCtrl : MonoBehaviour
 			fallingObj[i].countTime++;
 			// Spawns once the counter passes PerTime seconds' worth of frames, then restarts
 			// counting.
-			if (fallingObj[i].countTime > fallingObj[i].PerTime * objectResist)
+			if (fallingObj[i].countTime > fallingObj[i].PerTime * framesPerSecond)
 			{				
 				GameObject go = Instantiate(fallingObj[i].fallingObject, transform);
 				go.name = "fallingO";

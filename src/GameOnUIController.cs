@@ -104,9 +104,9 @@ public class GameOnUIController : MonoBehaviour
     {
         // Height over width. 0.75 is exact only for true 4:3 screens such as 1024x768. Every other
         // ratio takes the else branch.
-        float BoundaryPos_y = 1.0f * Screen.height / Screen.width;
+        float screenAspect = 1.0f * Screen.height / Screen.width;
         float adding = 0.0f;
-        if (BoundaryPos_y == 0.75f)
+        if (screenAspect == 0.75f)
         {
             adding = 4.36f;
             // On 4:3 screens the side edges follow the UI markers, shifted outward by 4.36.
@@ -350,12 +350,12 @@ public class GameOnUIController : MonoBehaviour
         SwitchBgR.transform.DOMove(SceneCloseTargetRight, 0.5f).SetEase(Ease.Linear).SetUpdate(true);
     }
 
-    public void CheckIllustration(float winX, float winY, GRAVITY_DIRECT dir, bool isOppsite)
+    public void CheckIllustration(float windX, float windY, GRAVITY_DIRECT dir, bool isOppsite)
     {
         int illuCount = 0;
         TipButton.SetActive(false);
         List<GameObject> gos = new List<GameObject>();
-        if (winX != 0 || winY != 0)
+        if (windX != 0 || windY != 0)
         {
             illuCount ++;
             gos.Add(WinImg.parent.gameObject);
@@ -435,7 +435,7 @@ public class GameOnUIController : MonoBehaviour
             EnableNextLvTipButton();
         }
         //过关按钮旋转
-        float angle = Mathf.Rad2Deg * Mathf.Atan2(winY, winX);
+        float angle = Mathf.Rad2Deg * Mathf.Atan2(windY, windX);
         WinImg.Rotate(new Vector3(0f, 0f, angle));
         //重力arrow旋转
         GravityImg.Rotate(new Vector3(0f, 0f, (float)dir * -90f));

@@ -209,7 +209,7 @@ public class LevelConfig : MonoBehaviour
         for (int i = 0; i < num; i++)//提取已创好的白球(需要根据实际数量创建)
         {
             string posName = "Wballpos" + i;
-            GameObject posObj = InstantiateObj(posName, i);
+            GameObject posObj = FindObj(posName, i);
             GameObject whiteBallObj = Instantiate(LevelPrefabsManager.instance.whiteBallPrefab, this.transform);
             // The marker's world position is used as local position under this object. The two
             // only match when this object sits at the origin with no rotation or scaling.
@@ -258,7 +258,7 @@ public class LevelConfig : MonoBehaviour
         for (int i = 0; i < num; i++)//提取已创好的黑球(需要根据实际数量创建)
         {
             string posName = "Bballpos" + i;
-            GameObject posObj = InstantiateObj(posName, i);
+            GameObject posObj = FindObj(posName, i);
             GameObject blackBallObj = Instantiate(LevelPrefabsManager.instance.blackBallPrefab, this.transform);
             blackBallObj.transform.localPosition = posObj.transform.position;
             blackBallObj.name = "Bball" + i;
@@ -302,7 +302,7 @@ public class LevelConfig : MonoBehaviour
         for (int i = 0; i < num; i++)//提取已创好的白碗(需要根据实际数量创建)
         {
             string posName = "WBucketpos" + i;
-            GameObject posObj = InstantiateObj(posName, i);
+            GameObject posObj = FindObj(posName, i);
             GameObject whiteBucketObj = Instantiate(LevelPrefabsManager.instance.whiteBucketPrefab, this.transform);
             whiteBucketObj.transform.localPosition = posObj.transform.position;
             // Buckets are spawned 1.75 times larger than their marker.
@@ -315,7 +315,7 @@ public class LevelConfig : MonoBehaviour
         for (int i = 0; i < num; i++)//提取已创好的黑碗(需要根据实际数量创建)
         {
             string posName = "BBucketpos" + i;
-            GameObject posObj = InstantiateObj(posName, i);
+            GameObject posObj = FindObj(posName, i);
             GameObject blackBucketObj = Instantiate(LevelPrefabsManager.instance.blackBucketPrefab, this.transform);
             blackBucketObj.transform.localPosition = posObj.transform.position;
             blackBucketObj.transform.localScale = posObj.transform.localScale * 1.75f;
@@ -334,10 +334,10 @@ public class LevelConfig : MonoBehaviour
         ball.GetComponent<BallShoot>().circleCollider = circleColliderObj;
     }
     /// <summary>
-    /// Despite the name, this only looks up an existing object and returns null if none is found.
-    /// The num argument is not used.
+    /// Looks up an existing object by name and returns null if none is found. The num argument is
+    /// not used.
     /// </summary>
-    private GameObject InstantiateObj(string objname, int num)
+    private GameObject FindObj(string objname, int num)
     {
         GameObject obj = null;
         if (GameObject.Find(objname) != null)
