@@ -1,4 +1,4 @@
-// The jobs of the GameOn scene (6-12) and the rules of play they rest on.
+// The GameOn scene and the rules of play it rests on.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -19,7 +19,7 @@ public class GameOnTests
     }
 
     [Fact]
-    public void Job6_LevelStart_BuiltWithGravityWindTipsTitleCurtain_NoTipsOnRestart()
+    public void LevelStart_BuiltWithGravityWindTipsTitleCurtain_NoTipsOnRestart()
     {
         Unlocked(6);
         Play.Tap("BtnLevelSelect");
@@ -49,7 +49,7 @@ public class GameOnTests
     }
 
     [Fact]
-    public void Job7_AimShowsTheArcInTheBallsColour_ReleaseThrowsBothBalls_DragBackCancels()
+    public void AimShowsTheArcInTheBallsColour_ReleaseThrowsBothBalls_DragBackCancels()
     {
         Unlocked(2);
         Play.Level(2);
@@ -87,7 +87,7 @@ public class GameOnTests
     }
 
     [Fact]
-    public void Job8_Landing_StoresThePassUnlocksNextReportsAndShowsTheWin()
+    public void Landing_StoresThePassUnlocksNextReportsAndShowsTheWin()
     {
         Play.Menu();
         Play.Level(1);
@@ -100,7 +100,7 @@ public class GameOnTests
     }
 
     [Fact]
-    public void Job9_Failure_PastTheBoundaryTheBallExplodesAndResets_FifthReloads()
+    public void Failure_PastTheBoundaryTheBallExplodesAndResets_FifthReloads()
     {
         Play.Menu();
         Play.Level(1);
@@ -121,7 +121,7 @@ public class GameOnTests
     }
 
     [Fact]
-    public void Job10_LevelObjects_StillUntilTheLevelOpens_ThenMove()
+    public void LevelObjects_StillUntilTheLevelOpens_ThenMove()
     {
         var state = new Dictionary<int, Func<string>>
         {
@@ -160,7 +160,7 @@ public class GameOnTests
     }
 
     [Fact]
-    public void Job11_InGameMenu_PauseMusicTipsRestartLevelSelectNextHome()
+    public void InGameMenu_PauseMusicTipsRestartLevelSelectNextHome()
     {
         Play.Menu();
         Play.Level(1);
@@ -212,7 +212,7 @@ public class GameOnTests
     }
 
     [Fact]
-    public void Job12_SkipByVideo_NoResourceWithoutFill_ElseNextLevelUnlockedAndLoaded()
+    public void SkipByVideo_NoResourceWithoutFill_ElseNextLevelUnlockedAndLoaded()
     {
         Play.Fresh();
         PlayerPrefs.SetInt("firstTime0", 1);

@@ -1,5 +1,5 @@
-// The jobs of the Main scene (1-5), the ads and config it starts (13-15), star data, analytics and
-// the small components (17-19), and the level select's rules.
+// The Main scene: menu, settings, level select, backdoor and share; the ads and config it starts,
+// star data, analytics and the small components; and the level select's rules.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -17,7 +17,7 @@ public class MainSceneTests
     static int Page() => Enumerable.Range(0, 6).Single(i => LevelScrollRect.instance.dotGroups.GetChild(i).GetComponent<Image>().color == Color.white);
 
     [Fact]
-    public void Job1_Start_LanguageDefaultsLeaderboardBackground()
+    public void Start_LanguageDefaultsLeaderboardBackground()
     {
         // The first run of the program writes the defaults and reports the count.
         Play.Fresh();
@@ -49,7 +49,7 @@ public class MainSceneTests
     }
 
     [Fact]
-    public void Job2_Settings_MusicToggleStoresAndStops_EffectsOnlyWithSound()
+    public void Settings_MusicToggleStoresAndStops_EffectsOnlyWithSound()
     {
         Play.Menu();
         AudioSource music = SoundController.data.GetComponent<AudioSource>();
@@ -75,7 +75,7 @@ public class MainSceneTests
     }
 
     [Fact]
-    public void Job3_LevelSelect_PagesLocksCountAndTheChosenLevel()
+    public void LevelSelect_PagesLocksCountAndTheChosenLevel()
     {
         Play.Fresh();
         PlayerPrefs.SetInt("Level0", 2);
@@ -151,7 +151,7 @@ public class MainSceneTests
     }
 
     [Fact]
-    public void Job4_Backdoor_SixthTapShowsBuildDateAndPurchaseButtons()
+    public void Backdoor_SixthTapShowsBuildDateAndPurchaseButtons()
     {
         Play.Menu();
         Play.Tap("BtnSetting");
@@ -164,7 +164,7 @@ public class MainSceneTests
     }
 
     [Fact]
-    public void Job5_Share_SendsTheLanguagesTextAndStoreLink()
+    public void Share_SendsTheLanguagesTextAndStoreLink()
     {
         Play.Menu("zh-CN");
         Play.Tap("BtnSetting");
@@ -176,7 +176,7 @@ public class MainSceneTests
     }
 
     [Fact]
-    public void Job13_Banner_SavedWeightsFirstThenDrawn()
+    public void Banner_SavedWeightsFirstThenDrawn()
     {
         foreach (string network in new[] { "applovin", "admob" })
         {
@@ -188,7 +188,7 @@ public class MainSceneTests
     }
 
     [Fact]
-    public void Job14_Interstitial_AtTheLevelListTimePointAfterThreeLevels()
+    public void Interstitial_AtTheLevelListTimePointAfterThreeLevels()
     {
         Play.Fresh();
         for (int i = 0; i < 3; i++) PlayerPrefs.SetInt("Level" + i, 2);
@@ -205,7 +205,7 @@ public class MainSceneTests
     }
 
     [Fact]
-    public void Job15_RemoteConfig_StoredAndApplied()
+    public void RemoteConfig_StoredAndApplied()
     {
         using AdConfigServer server = AdConfigServer.Start(0);
         Play.Fresh();
@@ -219,7 +219,7 @@ public class MainSceneTests
     }
 
     [Fact]
-    public void Job16_Video_AppLovinAdMobAndIronSourceEventsHandTheReward()
+    public void Video_AppLovinAdMobAndIronSourceEventsHandTheReward()
     {
         Play.Menu();
         VideoAD video = VideoAD.instance;
@@ -240,7 +240,7 @@ public class MainSceneTests
     }
 
     [Fact]
-    public void Job17_StarData_LoadedIntoSaveManager()
+    public void StarData_LoadedIntoSaveManager()
     {
         Play.Fresh();
         // StarDone stays set for the run: so a new start.
@@ -255,7 +255,7 @@ public class MainSceneTests
     }
 
     [Fact]
-    public void Job18_Analytics_EventsReachEachSink_SessionOnce()
+    public void Analytics_EventsReachEachSink_SessionOnce()
     {
         Play.Menu();
         int started = TalkingDataPlugin.SessionsStarted, stopped = TalkingDataPlugin.SessionsStopped;
@@ -273,7 +273,7 @@ public class MainSceneTests
     }
 
     [Fact]
-    public void Job19_MainComponents_ScreenShotAdaptScreenHopLoadingLogo()
+    public void MainComponents_ScreenShotAdaptScreenHopLoadingLogo()
     {
         string before = Directory.GetCurrentDirectory(), folder = Directory.CreateTempSubdirectory().FullName;
         Directory.SetCurrentDirectory(folder);
@@ -329,7 +329,7 @@ public class MainSceneTests
     }
 
     [Fact]
-    public void Job19_RewardsFlyToTheTargetAndCallBack_TipPopsUp()
+    public void RewardsFlyToTheTargetAndCallBack_TipPopsUp()
     {
         Play.Fresh();
         VideoReward reward = null;

@@ -1,4 +1,4 @@
-// The rules the jobs rest on that need no scene.
+// The game's rules that need no scene.
 using System;
 using Prinovio;
 using UnityEngine;
