@@ -137,7 +137,7 @@ public class BallShoot : MonoBehaviour
     {
         // Every contact removes 30% of the speed. A landed ball is then scaled again by 0.05, so
         // it keeps 0.7 × 0.05 = 3.5% of its speed and settles in the box.
-        ballRigidbody2D.velocity *= 0.7f;
+        ballRigidbody2D.velocity *= Constants.ballLostPower;
 
         if (isBallComplete)
         {
